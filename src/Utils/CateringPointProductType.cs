@@ -1,0 +1,7 @@
+namespace telmeRex.Utils;
+
+public enum CateringPointProductType
+{
+    FoodToGoCateringStaff,
+    RestOrderCateringStaff
+}
