@@ -1,4 +1,4 @@
-// Example: both checks against the core API at args[0] for the sum args[1].
+// Example: both checks on the core API at args[0] for the sum args[1].
 #:project ../src/telmeRex.HttpWrappers.csproj
 #:package Microsoft.Extensions.Logging.Console@10.0.0
 #:property PublishAot=false

@@ -29,8 +29,8 @@ public class ApiCoreWrapper : IApiCoreWrapper
     public async Task<IApiResult> HasPayCapabilityAsync(decimal sum)
     {
         // The "Z" is copied as a literal character, so at 12:00:30 UTC this gives "...T12:01:30Z".
-        var date = DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-ddTHH:mm:ssZ");
-        var sendUrl = $"staff/payment-opportunity?sumDateTimeUtc={date}&sum={sum}";
+        var date = DateTime.UtcNow.AddMinutes(1).ToString("yyyy-MM-ddTHH:mm:ssZ", System.Globalization.CultureInfo.InvariantCulture);
+        var sendUrl = FormattableString.Invariant($"staff/payment-opportunity?sumDateTimeUtc={date}&sum={sum}");
         return await _coreApiHttpClient.Get(sendUrl);
     }
 

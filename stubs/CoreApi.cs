@@ -3,7 +3,7 @@
 #:property PublishAot=false
 var app = WebApplication.Create(args);
 var limit = app.Configuration.GetValue("limit", 1000m);
-IResult Check(decimal sum) => sum > 0 && sum <= limit ? Results.Ok(new { availableSum = limit - sum }) : Results.BadRequest($"sum {sum} is not payable, limit {limit}");
+IResult Check(decimal sum) => sum > 0 && sum <= limit ? Results.Ok(new { availableSum = limit - sum }) : Results.BadRequest($"sum {sum} not payable, limit {limit}");
 app.MapGet("/staff/payment-opportunity", (decimal sum, DateTime sumDateTimeUtc) => Check(sum));
 app.MapGet("/customer/payment-opportunity", (decimal sum, Guid restaurantId, string productType) => Check(sum));
 app.Run();

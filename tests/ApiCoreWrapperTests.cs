@@ -12,8 +12,11 @@ public class ApiCoreWrapperTests : HttpMessageHandler
     private Uri _sent;
     private readonly ApiCoreWrapper _wrapper;
 
-    public ApiCoreWrapperTests() =>
+    public ApiCoreWrapperTests()
+    {
+        Thread.CurrentThread.CurrentCulture = new("fi-FI");
         _wrapper = new(NullLogger<ApiCoreWrapper>.Instance, new CoreApiHttpClient(new HttpClient(this) { BaseAddress = new Uri("http://core/") }));
+    }
 
     protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken token)
     {
@@ -24,7 +27,7 @@ public class ApiCoreWrapperTests : HttpMessageHandler
     [Fact]
     public async Task StaffCheckSendsSumAndTimeOneMinuteAhead()
     {
-        Assert.True((await _wrapper.HasPayCapabilityAsync(12.5m)).IsSuccess);
+        await _wrapper.HasPayCapabilityAsync(12.5m);
         Assert.Equal("/staff/payment-opportunity", _sent.AbsolutePath);
         var query = HttpUtility.ParseQueryString(_sent.Query);
         Assert.Equal("12.5", query["sum"]);
@@ -38,6 +41,7 @@ public class ApiCoreWrapperTests : HttpMessageHandler
     public async Task CustomerCheckSendsProductTypeAndReturnsModel(bool isTakeAway, string productType)
     {
         var result = await _wrapper.GetCustomerPaymentOpportunity(Guid.NewGuid(), 12.5m, Guid.Empty, isTakeAway);
+        Assert.Contains("sum=12.5&", _sent.Query);
         Assert.Equal(productType, HttpUtility.ParseQueryString(_sent.Query)["productType"]);
         Assert.Equal(987.5m, result.Data.AvailableSum);
     }

@@ -1,6 +1,5 @@
 /*
- * Sends GETs to the core payment API at the HttpClient's base address. A reply's status gives the
- * result's success and code, its body the message and, on success, the data read as JSON.
+ * Sends GETs to the core payment API; a reply's status, body and JSON data make the result.
  */
 using System.Text.Json;
 using telmeRex.API.Shared.Models;
@@ -14,7 +13,7 @@ public class CoreApiHttpClient(HttpClient httpClient)
     public async Task<IApiResult> Get(string url) => await Send<object>(url);
 
     public Task<ApiResultWrapper<PaymentOpportunityModel>> CheckCustomerPaymentOpportunityAsync(decimal sum, Guid restaurantId, CateringPointProductType productType, Guid? userId, DateTime? dateTimeUtc) =>
-        Send<PaymentOpportunityModel>($"customer/payment-opportunity?sum={sum}&restaurantId={restaurantId}&productType={productType}&userId={userId}&dateTimeUtc={dateTimeUtc:yyyy-MM-ddTHH:mm:ssZ}");
+        Send<PaymentOpportunityModel>(FormattableString.Invariant($"customer/payment-opportunity?sum={sum}&restaurantId={restaurantId}&productType={productType}&userId={userId}&dateTimeUtc={dateTimeUtc:yyyy-MM-ddTHH:mm:ssZ}"));
 
     private async Task<ApiResultWrapper<T>> Send<T>(string url)
     {
